@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class CopterActivator : MonoBehaviour {
+	public GameObject Copter;
+	void OnTriggerEnter(Collider collider){
+		if(collider.gameObject.tag == "Player"){
+			// Arms the helicopter the first time the player enters, then disables this trigger so
+			// it fires only once.
+			CopterController l = Copter.GetComponent<CopterController>();
+			l.ReadyForAction();
+			gameObject.SetActive(false);
+		}
+	}
+}

@@ -1,0 +1,295 @@
+using UnityEngine;
+
+/// <summary>
+/// Helicopter chaser: rises to airSize after arming, then steers like the cop cars and fires both
+/// guns within MinShootDist. When fuel runs out it heads back to its start position.
+/// </summary>
+public class CopterController : MonoBehaviour {
+	public GameObject Player;
+	public GameObject wLeft;
+	public GameObject wRight;
+	public Transform Heli1, Heli2;
+	public GameObject bulletPrefab;
+	public GameObject playerObject3D;
+	public AudioClip sfxShoot;
+	
+	private float speed = 0;
+	private float steering = 0;
+	public float speedMax = 9;
+	public float speedAccel = 9;
+	public float steeringMax = 5;
+	public float steeringAcel = 16;
+	private Vector3 moveDirection = Vector3.zero;
+	public float elevationSpeed = 2;
+	
+	private float driftDelay = 10;
+	private float ang = 0;
+	private float auxAng = 0;
+	
+	
+	
+	private AudioSource sfxCop; 
+	private	CharacterController controller;
+	float contTurnLeft = 0; 
+	float contTurnRight = 0;
+	private bool turnLeft = false;
+	private bool turnRight = false;
+	private bool driftLeft = false;
+	private bool driftRight = false;
+	private bool readyForAction = false; 
+	private bool onGround = true;
+	private float airSize = 1.5f;
+	private float shootDelay = 0;
+	private float shootDelayMax = 0.25f;
+	
+	public float FuelDuration = 5;
+	private Vector3 initPos;
+	public float MinShootDist = 200;
+	
+	void Start () {
+		ang = auxAng = transform.eulerAngles.y;
+		controller = GetComponent<CharacterController> ();
+		sfxCop = GetComponent<AudioSource> (); 
+		
+		initPos = transform.position;
+	}
+	
+	public void ReadyForAction(){
+		GameVar.CheckSFXVol( sfxCop );
+		sfxCop.Play ();
+		readyForAction = true;
+	}
+	
+	void Update () {
+		float x = 0;
+		float z = 0;
+		float ang2 = 0;
+		float dist = 0;
+		if(!GameVar.isPaused){
+			Heli1.transform.Rotate(new Vector3(0, 0, 450 * Time.deltaTime));
+			Heli2.transform.Rotate(new Vector3(0, 0, 450 * Time.deltaTime));
+			if(GameVar.canGO && GameVar.gameStatus == string.Empty){
+				if(readyForAction){
+					if(onGround){
+						Vector3 po = transform.position;
+						// Climbs at elevationSpeed until it reaches airSize; the chase starts on
+						// the following frames.
+						if(transform.position.y < airSize){
+							po.y += elevationSpeed * Time.deltaTime;
+							transform.position = po;
+						}else{
+							// po is not written back here, so any overshoot above airSize stays on
+							// the transform.
+							if(po.y > airSize){
+								po.y = airSize;
+							}
+							onGround = false;
+						}
+					}else{
+						
+						FuelDuration -= Time.deltaTime;
+						if(FuelDuration < 0){
+							x = initPos.z - transform.position.z;
+							z = initPos.x - transform.position.x;
+							
+							// Returning home uses a large distance so shooting stays inside
+							// MinShootDist checks only if MinShootDist exceeds 4000.
+							dist = 4000;
+						}else{
+							x = Player.transform.position.z - transform.position.z;
+							z = Player.transform.position.x - transform.position.x;
+							dist = Mathf.Sqrt(x*x+z*z);
+						}
+						// CALCULAR ANGULO CORRETO DE VIRAGEM
+						ang2 = Mathf.Floor(Mathf.Atan2(z, x)/Mathf.PI/2*360);
+						float aux = 0;
+						aux = ang;
+						if(aux > 360){ 
+							aux-= 360; 
+						}
+						if(aux < 0){ 
+							aux+= 360; 
+						}
+						if(ang2 < 0){
+							ang2 += 360;
+						}	
+						if(aux >= 0 && aux <= 90){
+							if(ang2 >= 270 && ang2 <= 360){
+								turnLeft = true;
+								turnRight = false;
+							}else{
+								if(aux > ang2){
+									turnLeft = true; turnRight = false;
+								}else if(aux < ang2){
+									turnRight = true; turnLeft = false;
+								}
+							}
+						}else if(aux >= 270 && aux <= 360){
+							if(ang2 >= 0 && ang2 <= 90){
+								turnRight = true;
+								turnLeft = false;
+							}else{
+								if(aux > ang2){
+									turnLeft = true; turnRight = false;
+								}else if(aux < ang2){
+									turnRight = true; turnLeft = false;
+								}
+							}
+						}else{
+							if(ang2 >= aux){
+								if(Mathf.Abs(aux-ang2) <= 180){
+									turnRight = true; turnLeft = false;
+								}else{
+									turnLeft = true; turnRight = false;
+								}
+							}else{
+								if(Mathf.Abs(aux-ang2) <= 180){
+									turnRight = false; turnLeft = true;
+								}else{
+									turnLeft = false; turnRight = true;
+								}
+							}
+						}
+						if(Mathf.Floor(aux) == Mathf.Floor(ang2)){ turnLeft = false; turnRight = false; }
+						// Within 5 degrees the heading snaps to the target, which stops
+						// oscillation.
+						if(Mathf.Abs(aux-ang2) < 5){
+							ang = ang2;
+							turnLeft = false;
+							turnRight = false;
+						}
+						if(speed < speedMax){
+							speed += speedAccel * Time.deltaTime;
+							if(speed > speedMax){
+								speed = speedMax;
+							}
+						}
+						if(turnRight){
+							if(steering < 0){ steering = 0;}
+							contTurnLeft = 0;
+							contTurnRight += Time.deltaTime;
+							steering += steeringAcel * Time.deltaTime;
+							if(contTurnRight > 0.5f){
+								float z1 = 0;
+								z1 = Mathf.LerpAngle(			                     
+									 playerObject3D.transform.localEulerAngles.z,
+									 15f, 
+									 Time.deltaTime*10 );
+								playerObject3D.transform.localEulerAngles = new Vector3(0, 0, z1);
+							}
+							if(steering > steeringMax){ steering = steeringMax; }
+						}
+						if(turnLeft){ 
+							if(steering > 0){ steering = 0;}
+							contTurnRight = 0; 
+							contTurnLeft += Time.deltaTime; 
+							if(contTurnLeft > 0.5f){
+								float z1 = 0;
+								z1 = Mathf.LerpAngle(						                     
+									 playerObject3D.transform.localEulerAngles.z,
+									 -15f, 
+									 Time.deltaTime*10 );
+								playerObject3D.transform.localEulerAngles = new Vector3(0, 0, z1);
+							}
+							steering -= steeringAcel * Time.deltaTime;
+							if(steering < -steeringMax){ steering = -steeringMax; }
+						}
+						if(!turnLeft && !turnRight){
+							contTurnRight = 0; contTurnLeft = 0;
+							playerObject3D.transform.localEulerAngles = new Vector3(0, 0, 0);
+							steering *= 0.93f;
+						}
+						
+						//drift
+						if(ang >= 0 && ang <= 90){
+							if(auxAng >= 270 && auxAng <= 360){
+								driftLeft = true; driftRight = false;
+							}else{
+								if(ang > auxAng){
+									driftLeft = true; driftRight = false;
+								}else if(ang < auxAng){
+									driftRight = true; driftLeft = false;
+								}
+							}
+						}else if(ang >= 270 && ang <= 360){
+							if(auxAng >= 0 && auxAng <= 90){
+								driftRight = true; driftLeft = false;
+							}else{
+								if(ang > auxAng){
+									driftLeft = true; driftRight = false;
+								}else if(ang < auxAng){
+									driftRight = true; driftLeft = false;
+								}
+							}
+						}else{
+							if(auxAng >= ang){
+								if(Mathf.Abs(ang-auxAng) <= 180){
+										driftRight = true; driftLeft = false;
+								}else{
+										driftLeft = true; driftRight = false;
+								}
+							}else{
+								if(Mathf.Abs(ang-auxAng) <= 180){
+										driftRight = false; driftLeft = true;
+								}else{
+										driftLeft = false; driftRight = true;
+								}
+							}
+						}
+						if(driftLeft){ 
+							// With defaults the drift step is 5*9/1 = 45 degrees per frame,
+							// clamped at ang.
+							auxAng -= steeringMax * speedMax / ( driftDelay /10);
+							if(auxAng < ang){
+								auxAng = ang;
+							}
+						}
+						if(driftRight){ 
+							auxAng += steeringMax * speedMax / ( driftDelay /10) ;
+							if(auxAng > ang){
+								auxAng = ang;
+							}
+
+						}
+						driftLeft = driftRight = false;
+						
+						//drift fim
+						float dirX = Mathf.Sin(auxAng * Mathf.PI / 180) * speed;
+						float dirZ = Mathf.Cos(auxAng * Mathf.PI / 180) * speed;
+						
+						if(dist < MinShootDist){
+							// The cooldown only counts down while in range, so leaving range keeps
+							// the remaining delay.
+							if(shootDelay <= 0){
+								// The clip is only reassigned when it differs, which avoids
+								// resetting the source on every shot.
+								if(sfxCop.clip != sfxShoot) { sfxCop.clip = sfxShoot; }
+								GameVar.CheckSFXVol( sfxCop );
+								sfxCop.Play();
+								Instantiate(bulletPrefab, wLeft.transform.position, transform.rotation);
+								Instantiate(bulletPrefab, wRight.transform.position, transform.rotation);
+								shootDelay = shootDelayMax;
+							}else{
+								shootDelay -= Time.deltaTime;
+							}
+						}
+						
+						moveDirection = new Vector3(dirX, moveDirection.y, dirZ);
+						
+						steering -= steering * 0.1f;
+						ang += steering;
+						
+						// The helicopter has no gravity; its height stays at whatever the climb
+						// reached.
+						transform.eulerAngles = new Vector3(0, auxAng, 0);
+						controller.Move(moveDirection*Time.deltaTime);						
+					}
+				}
+				
+			}else if(GameVar.gameStatus != string.Empty){
+				speed = 0;
+			}
+		}  
+		
+	}
+}
