@@ -13,8 +13,7 @@ public class VirtualMove : MonoBehaviour
 	private static float posX;
 	private static float posY;
 	private static float angulo;
-	
-	private bool isHeld;
+	private static bool isHeld;
 	
 	// Update is called once per frame
 	void Update ()
