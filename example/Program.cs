@@ -23,29 +23,7 @@ public static class Program
 		Click(Scenes.levelButtons[0]);
 		Run(0.5f);
 
-		for (int box = 0; box < 10 && Scenes.intro.gameObject.activeSelf && !Scenes.tutorial.activeSelf; box++)
-		{
-			TextWriter writer = null;
-			Run(5, () => (writer = Scenes.intro.GetComponentInChildren<TextWriter>()) == null
-				|| Array.Exists(Scenes.intro.gameMsgs, m => m.GetComponentInChildren<TextWriter>().isTextReady));
-			GameObject shown = Array.Find(Scenes.intro.gameMsgs, m => m.GetComponentInChildren<TextWriter>().isTextReady);
-			if (shown != null) Say(shown.name + ": " + shown.GetComponentInChildren<TextWriter>().Message);
-			Tap();
-			Run(0.5f);
-		}
-		if (Scenes.tutorial.activeSelf)
-		{
-			Say("Tutorial shown");
-			Scenes.intro.ClickTutorial();
-			Run(0.5f);
-		}
-		if (Scenes.controlsChoice.activeSelf)
-		{
-			Say("Control choice: the stick");
-			Scenes.intro.ClickVirtualPad();
-			Run(0.5f);
-		}
-		Run(3, () => GameVar.canGO);
+		PlayIntro(true);
 		Say("Ready, go!");
 
 		HoldStick(0, 1);
@@ -70,6 +48,36 @@ public static class Program
 		Say("Back in the level picker; level 2 " + (GameVar.levels[1] ? "unlocked" : "locked") + ", total " + GameVar.scoreTotal);
 		Say("Saved " + Application.persistentDataPath + "/escapeFast.dat");
 	}
+
+	// The level's intro as the user plays it: each dialogue box tapped once its text is out and tapped
+	// again to hide it, the tutorial closed, the controls chosen, then Ready/Go until the car may go.
+	public static void PlayIntro(bool stick)
+	{
+		for (int box = 0; box < 10 && Scenes.intro.gameObject.activeSelf && !Scenes.tutorial.activeSelf; box++)
+		{
+			Run(5, () => Array.Exists(Scenes.intro.gameMsgs, m => Writer(m).isTextReady));
+			GameObject shown = Array.Find(Scenes.intro.gameMsgs, m => Writer(m).isTextReady);
+			if (shown != null) Say(shown.name + ": " + Writer(shown).Message);
+			Tap();
+			Run(0.5f);
+		}
+		if (Scenes.tutorial.activeSelf)
+		{
+			Say("Tutorial shown");
+			Scenes.intro.ClickTutorial();
+			Run(0.5f);
+		}
+		if (Scenes.controlsChoice.activeSelf)
+		{
+			Say("Control choice: " + (stick ? "the stick" : "the buttons"));
+			if (stick) Scenes.intro.ClickVirtualPad();
+			else Scenes.intro.ClickButtons();
+			Run(0.5f);
+		}
+		Run(3, () => GameVar.canGO);
+	}
+
+	public static TextWriter Writer(GameObject box) { return box.GetComponentInChildren<TextWriter>(); }
 
 	static void Say(string line) { Console.WriteLine("> " + line); }
 
