@@ -1,3 +1,4 @@
+using System.Collections;
 using System.IO;
 using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
@@ -8,60 +9,53 @@ using Xunit;
 
 public class ProgressTests
 {
-	static GameObject NewGameVar()
-	{
-		var go = new GameObject("GameVar", typeof(AudioSource));
-		go.AddComponent<GameVar>();
-		return go;
-	}
-
-	static void FreshData()
-	{
-		Host.Reset();
-		Application.persistentDataPath = Directory.CreateTempSubdirectory().FullName;
-	}
-
 	[Fact]
-	public void ProgressIsSavedAndReadBackByAFreshGameVar()
+	public void ProgressIsSavedAndReadBackByTheNextRun()
 	{
-		FreshData();
-		GameObject first = NewGameVar();
+		Game.Fresh();
 		Assert.True(GameVar.levels[0]);
 		Assert.False(GameVar.levels[1]);
 		Assert.Equal(810, GameVar.scoreMax[3]);
+		Assert.Equal(23300, GameVar.scoreTotalMax);
 
 		GameVar.levels[1] = true;
 		GameVar.scoreLevel[0] = 150;
 		GameVar.MusicActive = false;
 		GameVar.isVirtualMove = false;
 		GameVar.CheckScoreTotal();
-		Assert.Equal(150, GameVar.bestScoreTotal);
-
-		Object.Destroy(first);
-		Host.Frame(1 / 60f);
-		GameVar.levels[1] = false;
-		GameVar.scoreLevel[0] = 0;
-		GameVar.MusicActive = true;
-		GameVar.isVirtualMove = true;
-		GameVar.bestScoreTotal = 0;
-		NewGameVar();
+		Game.Restart();
 
 		Assert.True(GameVar.levels[1]);
+		Assert.False(GameVar.levels[2]);
 		Assert.Equal(150, GameVar.scoreLevel[0]);
 		Assert.Equal(150, GameVar.scoreTotal);
 		Assert.Equal(150, GameVar.bestScoreTotal);
-		Assert.False(GameVar.MusicActive);
 		Assert.False(GameVar.isVirtualMove);
+		Assert.Equal(0f, GameVar.musicLoop.volume);
 		Assert.Empty(Host.errors);
+	}
+
+	[Fact]
+	public void TheBestTotalOnlyRisesAndIsSavedWhenItDoes()
+	{
+		Game.Fresh();
+		GameVar.scoreLevel[0] = 150;
+		GameVar.CheckScoreTotal();
+		GameVar.scoreLevel[0] = 100;
+		GameVar.CheckScoreTotal();
+		Assert.Equal(100, GameVar.scoreTotal);
+		Assert.Equal(150, GameVar.bestScoreTotal);
+		Game.Restart();
+		Assert.Equal(150, GameVar.scoreLevel[0]);
 	}
 
 	[Fact]
 	public void ASaveHoldingAForeignTypeIsRefused()
 	{
-		FreshData();
+		Game.Fresh();
 		using (FileStream file = File.Create(Application.persistentDataPath + "/escapeFast.dat"))
-			new BinaryFormatter().Serialize(file, new System.Collections.Hashtable { { "levels", 24 } });
-		NewGameVar();
+			new BinaryFormatter().Serialize(file, new Hashtable { { "levels", 24 } });
+		Game.Restart();
 		Assert.IsType<SerializationException>(Assert.Single(Host.errors));
 	}
 }
