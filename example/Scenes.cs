@@ -158,10 +158,11 @@ public static class Scenes
 		bulletObj.AddComponent<Bullet>().explotion = Effect("Explotion", prefabs);
 
 		for (int i = 0; i < 5; i++)
-			Box(Obj("Floor" + i, null, 0, -0.5f, -10 + 25 * i + 12.5f), 12, 1, 25, false, "Floor");
+			Box(Obj("Floor" + i, null, 0, -0.5f, -10 + 25 * i + 12.5f), 20, 1, 25, false, "Floor");
 
 		// the player
 		GameObject p = Obj("Player", null, 0, 0.2f, 0, typeof(AudioSource));
+		p.tag = "Player";
 		Controller(p, 0.5f);
 		player = p.AddComponent<PlayerController>();
 		p.AddComponent<CoinPickup>().SNDCoin = new AudioClip();
@@ -199,10 +200,10 @@ public static class Scenes
 		for (int i = 0; i < coins; i++)
 			Box(Obj("Coin" + i, null, 0, 0.5f, CoinsFrom + (CoinsTo - CoinsFrom) * i / coins, typeof(CoinRotator)), 0.5f, 0.5f, 0.5f, true, "Coin");
 		Box(Obj("Oil", null, 0, 0.5f, 15, typeof(OilRotator)), 0.5f, 0.5f, 0.5f, true, "Oil");
-		Box(Obj("TurboPad", null, 0, 0.25f, TurboZ), 12, 0.5f, 1, true, "Turbo");
-		Box(Obj("JumpPad", null, 0, 0.25f, JumpZ), 12, 0.5f, 1, true, "TurboJump");
+		Box(Obj("TurboPad", null, 0, 0.25f, TurboZ), 20, 0.5f, 1, true, "Turbo");
+		Box(Obj("JumpPad", null, 0, 0.25f, JumpZ), 20, 0.5f, 1, true, "TurboJump");
 		Box(Obj("Wall", null, -4.5f, 1, 50), 1, 2, 2, false, "Wall");
-		Box(Obj("Finish", null, 0, 5, FinishZ), 12, 10, 1, true, "Finish");
+		Box(Obj("Finish", null, 0, 5, FinishZ), 20, 10, 1, true, "Finish");
 		scenery = Obj("Scenery", null, 0, 0, 0);
 		Obj("Building0", scenery.transform, -8, 0, 20, typeof(pb_Object));
 		Obj("Building1", Obj("Block", scenery.transform, 8, 0, 40).transform, 8, 0, 40, typeof(pb_Object));
@@ -222,31 +223,31 @@ public static class Scenes
 		copCtrl.characterDrive = Obj("Driver", copCtrl.playerObject3D.transform, -3, 0.9f, 0);
 		Sides(copCtrl.playerObject3D.transform, out copCtrl.dummyLeft, out copCtrl.dummyRight);
 		copCtrl.characterBlow = Wreck("CopBlow", prefabs, false);
-		Box(Obj("CopActivator", null, 0, 5, 10), 12, 10, 1, true, "Untagged").gameObject.AddComponent<CopActivator>().Cop = cop;
+		Box(Obj("CopActivator", null, 0, 5, 10), 20, 10, 1, true, "Untagged").gameObject.AddComponent<CopActivator>().Cop = cop;
 
 		// the helicopter and its activator
 		copter = Obj("Helicopter", null, -3, 0.2f, 55, typeof(AudioSource));
-		Controller(copter, 1);
+		Controller(copter, 0.5f);
 		var heli = copter.AddComponent<CopterController>();
 		heli.Player = p;
 		heli.playerObject3D = Obj("Model", copter.transform, -3, 0.2f, 55);
 		heli.Heli1 = Obj("Rotor1", heli.playerObject3D.transform, -3, 1.2f, 55).transform;
 		heli.Heli2 = Obj("Rotor2", heli.playerObject3D.transform, -3, 1.2f, 53.5f).transform;
-		heli.wLeft = Obj("GunLeft", copter.transform, -3.6f, 0.2f, 55.5f);
-		heli.wRight = Obj("GunRight", copter.transform, -2.4f, 0.2f, 55.5f);
+		heli.wLeft = Obj("GunLeft", copter.transform, -3.3f, 0.2f, 56);
+		heli.wRight = Obj("GunRight", copter.transform, -2.7f, 0.2f, 56);
 		heli.bulletPrefab = bulletObj;
 		heli.sfxShoot = new AudioClip();
-		Box(Obj("CopterActivator", null, 0, 5, 70), 12, 10, 1, true, "Untagged").gameObject.AddComponent<CopterActivator>().Copter = copter;
+		Box(Obj("CopterActivator", null, 0, 5, 70), 20, 10, 1, true, "Untagged").gameObject.AddComponent<CopterActivator>().Copter = copter;
 
 		// the traffic car, driving between its two nodes
-		car = Obj("TrafficCar", null, 3, 0.2f, 20);
+		car = Obj("TrafficCar", null, 0, 0.2f, 20);
 		Controller(car, 0.5f);
 		var human = car.AddComponent<CarHuman>();
 		human.Nodes = new GameObject[2];
 		for (int i = 0; i < 2; i++)
 		{
-			human.Nodes[i] = Obj("Node" + i, null, 3, 0, i == 0 ? 60 : 20);
-			Box(Obj("CarFlag" + i, null, 3, 0.5f, i == 0 ? 60 : 20), 2, 2, 2, true, "CarFlag");
+			human.Nodes[i] = Obj("Node" + i, null, 0, 0, i == 0 ? 60 : 20);
+			Box(Obj("CarFlag" + i, null, 0, 0.5f, i == 0 ? 60 : 20), 2, 2, 2, true, "CarFlag");
 		}
 
 		BuildScreens(n);
