@@ -17,6 +17,7 @@ public static class Scenes
 	public static CtrlInitMsg intro;
 	public static GameObject hud, endGame, outOfFuel, levelFailed, tutorial, controlsChoice, pad, buttons, pauseScreen, cop, copter, car, scenery;
 	public static PauseCtrl pause;
+	public static ShadowCtrl shadow;
 	public static Text scoreText;
 
 	public const float PadX = 240, PadY = 150;
@@ -187,7 +188,7 @@ public static class Scenes
 		GameObject cam = Obj("Main Camera", null, -6, 10, -2.5f, typeof(Camera));
 		cam.tag = "MainCamera";
 		cam.AddComponent<CameraFollow>().target = p.transform;
-		var shadow = Obj("Shadow", null, 0, 0.02f, 0).AddComponent<ShadowCtrl>();
+		shadow = Obj("Shadow", null, 0, 0.02f, 0).AddComponent<ShadowCtrl>();
 		shadow.player = p;
 		shadow.shadow = Obj("ShadowSprite", shadow.transform, 0, 0.02f, 0);
 		GameObject lives = Obj("CanvasLives", null, 0, 2.3f, 0);

@@ -50,6 +50,11 @@ static class Game
 	public static void Open(int level)
 	{
 		GameVar.levels[level] = true;
+		if (level >= 12 && !Scenes.menu.lvlGroup2.gameObject.activeSelf)
+		{
+			Scenes.menu.ClickRowLevel();
+			Program.Run(Program.FrameTime);
+		}
 		Program.Click(Scenes.levelButtons[level]);
 		Program.Run(0.2f);
 	}

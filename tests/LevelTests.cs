@@ -107,6 +107,8 @@ public class LevelTests
 		Assert.True(Program.Run(3, () => Game.Car.y > 2));
 		Program.Run(0.4f);
 		Assert.True(Scenes.player.playerObject3D.transform.localEulerAngles.x > 300);
+		Assert.True(Scenes.shadow.shadow.activeSelf);
+		Assert.Equal(Game.Car.z, Scenes.shadow.transform.position.z, 3);
 		Assert.True(Program.Run(3, () => Game.Car.y < 0.3f));
 		Program.Run(0.1f);
 		Assert.Equal(0f, Scenes.player.playerObject3D.transform.localEulerAngles.x, 3);
