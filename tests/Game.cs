@@ -11,10 +11,14 @@ static class Game
 	public static PlayerController Player { get { return Scenes.player; } }
 	public static Vector3 Car { get { return Scenes.player.transform.position; } }
 
+	static readonly string saves = Path.Combine(Path.GetTempPath(), "escapefast-tests");
+	static int runs;
+
 	// A new run with an empty save folder, in the menu.
 	public static void Fresh()
 	{
-		Application.persistentDataPath = Directory.CreateTempSubdirectory().FullName;
+		if (runs++ == 0 && Directory.Exists(saves)) Directory.Delete(saves, true);
+		Application.persistentDataPath = Directory.CreateDirectory(Path.Combine(saves, "" + runs)).FullName;
 		Restart();
 	}
 
