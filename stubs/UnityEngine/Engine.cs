@@ -41,14 +41,9 @@ namespace UnityEngine
 		internal static string pendingLevel;
 		public static string loadedLevelName { get; internal set; }
 		public static int targetFrameRate;
-		public static string persistentDataPath = DefaultDataPath();
+		public static string persistentDataPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "EscapeFast");
 		public static bool quitRequested; // host
 		public static readonly List<string> openedURLs = new List<string>(); // host
-
-		internal static string DefaultDataPath()
-		{
-			return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "EscapeFast");
-		}
 
 		public static void LoadLevel(string name) { pendingLevel = name; }
 		public static void Quit() { quitRequested = true; Debug.Log("Application.Quit"); }

@@ -82,7 +82,7 @@ namespace UnityEngine
 			bool was = activeInHierarchy;
 			active = value;
 			if (!was && activeInHierarchy) Host.AwakeTree(this);
-			if (was && !value) Host.StopCoroutines(this);
+			if (was && !value) Host.StopCoroutines();
 		}
 
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
@@ -168,8 +168,8 @@ namespace UnityEngine
 				for (int i = 0; i < copy.Length; i++) copy.SetValue(Remap(copy.GetValue(i), map), i);
 				return copy;
 			}
-			if (value is IDictionary) return Activator.CreateInstance(value.GetType(), value);
-			if (value is IList) return Activator.CreateInstance(value.GetType(), value);
+			// the stand-in's own collections (clips, parameters, contacts) are the copy's own
+			if (value is IEnumerable && !(value is string) && !(value is Object)) return Activator.CreateInstance(value.GetType(), value);
 			return value;
 		}
 	}

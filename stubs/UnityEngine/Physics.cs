@@ -9,7 +9,6 @@ namespace UnityEngine
 	{
 		public Vector3 min, max;
 		public Bounds(Vector3 center, Vector3 size) { min = center - size / 2; max = center + size / 2; }
-		public Vector3 center { get { return (min + max) / 2; } }
 		public bool Intersects(Bounds b)
 		{
 			return min.x < b.max.x && max.x > b.min.x && min.y < b.max.y && max.y > b.min.y && min.z < b.max.z && max.z > b.min.z;
@@ -169,7 +168,7 @@ namespace UnityEngine
 			var now = new HashSet<(Collider, Collider)>();
 			foreach (Collider a in colliders)
 			{
-				if (a.GetComponent<Rigidbody>() == null && !(a is CharacterController) && a.GetComponent<CharacterController>() == null) continue;
+				if (a.GetComponent<Rigidbody>() == null && a.GetComponent<CharacterController>() == null) continue;
 				foreach (Collider b in colliders)
 				{
 					if (b.gameObject == a.gameObject || !(a.isTrigger || b.isTrigger) || !a.bounds.Intersects(b.bounds)) continue;
