@@ -13,7 +13,12 @@ namespace UnityEngine
 		{
 			return min.x < b.max.x && max.x > b.min.x && min.y < b.max.y && max.y > b.min.y && min.z < b.max.z && max.z > b.min.z;
 		}
-		internal bool OverlapsFlat(Bounds b) { return min.x < b.max.x && max.x > b.min.x && min.z < b.max.z && max.z > b.min.z; }
+		// A box that moved from before to this comes down onto the top of b.
+		internal bool LandsOn(Bounds before, Bounds b)
+		{
+			bool flat = min.x < b.max.x && max.x > b.min.x && min.z < b.max.z && max.z > b.min.z;
+			return flat && before.min.y >= b.max.y - Physics.Skin && min.y <= b.max.y + Physics.Skin;
+		}
 	}
 
 	public class Collider : Component
@@ -67,7 +72,6 @@ namespace UnityEngine
 		public float radius = 0.5f;
 		public float height = 2;
 		public bool isGrounded { get; private set; }
-		const float Skin = 0.001f;
 
 		public override Bounds bounds
 		{
@@ -85,7 +89,7 @@ namespace UnityEngine
 			foreach (Collider box in Physics.Solids(gameObject))
 			{
 				Bounds b = box.bounds, now = bounds;
-				if (!now.OverlapsFlat(b) || before.min.y < b.max.y - Skin || now.min.y > b.max.y + Skin) continue;
+				if (!now.LandsOn(before, b)) continue;
 				p.y += b.max.y - now.min.y;
 				transform.position = p;
 				isGrounded = true;
@@ -99,7 +103,7 @@ namespace UnityEngine
 				foreach (Collider box in Physics.Solids(gameObject))
 				{
 					Bounds b = box.bounds, now = bounds;
-					if (!now.Intersects(b) || now.min.y >= b.max.y - Skin) continue;
+					if (!now.Intersects(b) || now.min.y >= b.max.y - Physics.Skin) continue;
 					if (axis == 0) p.x += step > 0 ? b.min.x - now.max.x : b.max.x - now.min.x;
 					else p.z += step > 0 ? b.min.z - now.max.z : b.max.z - now.min.z;
 					transform.position = p;
@@ -114,6 +118,7 @@ namespace UnityEngine
 	public static class Physics
 	{
 		const float Gravity = 9.81f;
+		internal const float Skin = 0.001f;
 		static readonly HashSet<(Collider, Collider)> overlapping = new HashSet<(Collider, Collider)>();
 		static List<Collider> colliders = new List<Collider>();
 
@@ -196,7 +201,7 @@ namespace UnityEngine
 			foreach (Collider box in Solids(body.gameObject))
 			{
 				Bounds b = box.bounds;
-				if (!now.OverlapsFlat(b) || before.min.y < b.max.y - 0.001f || now.min.y > b.max.y + 0.001f) continue;
+				if (!now.LandsOn(before, b)) continue;
 				Vector3 p = body.transform.position;
 				p.y += b.max.y - now.min.y;
 				body.transform.position = p;
