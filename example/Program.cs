@@ -46,7 +46,7 @@ public static class Program
 		else Scenes.pause.ClickQuit();
 		Run(1.5f);
 		Say("Back in the level picker; level 2 " + (GameVar.levels[1] ? "unlocked" : "locked") + ", total " + GameVar.scoreTotal);
-		Say("Saved " + Application.persistentDataPath + "/escapeFast.dat");
+		Say("Saved in " + Application.persistentDataPath);
 	}
 
 	// The level's intro as the user plays it: each dialogue box tapped once its text is out and tapped

@@ -11,7 +11,7 @@ static class Game
 	public static PlayerController Player { get { return Scenes.player; } }
 	public static Vector3 Car { get { return Scenes.player.transform.position; } }
 
-	static readonly string saves = Path.Combine(Path.GetTempPath(), "escapefast-tests");
+	static readonly string saves = Path.Combine(Path.GetTempPath(), "car-chase-tests");
 	static int runs;
 
 	// A new run with an empty save folder, in the menu.

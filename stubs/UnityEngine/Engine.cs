@@ -41,7 +41,7 @@ namespace UnityEngine
 		internal static string pendingLevel;
 		public static string loadedLevelName { get; internal set; }
 		public static int targetFrameRate;
-		public static string persistentDataPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "EscapeFast");
+		public static string persistentDataPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "CarChaseGame");
 		public static bool quitRequested; // host
 		public static readonly List<string> openedURLs = new List<string>(); // host
 
