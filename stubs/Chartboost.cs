@@ -1,6 +1,7 @@
-// Plain stand-in for the Chartboost plug-in's interstitials: no network and no ad; caching succeeds at
-// once, and a shown interstitial is printed and counted for the host.
+// Plain stand-in for the Chartboost plug-in's interstitials: no network and no ad; caching succeeds on
+// the next frame, as a download would, and a shown interstitial is printed and counted for the host.
 using System;
+using UnityEngine;
 
 namespace ChartboostSDK
 {
@@ -20,7 +21,7 @@ namespace ChartboostSDK
 
 		public static void cacheInterstitial(CBLocation location)
 		{
-			if (didCacheInterstitial != null) didCacheInterstitial(location);
+			Host.Later(delegate { if (didCacheInterstitial != null) didCacheInterstitial(location); });
 		}
 
 		public static void showInterstitial(CBLocation location)

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.IO;
 using ChartboostSDK;
 using GoogleMobileAds.Api;
@@ -157,7 +158,7 @@ public class EndTests
 	}
 
 	[Fact]
-	public void ALossShowsAnInterstitialOnEveryThirdBannerStart()
+	public void InterstitialsComeOnEveryThirdBannerStartOfALossAndEverySecondOrThirdMenuReturn()
 	{
 		Game.Fresh();
 		Game.Play(0);
@@ -170,6 +171,20 @@ public class EndTests
 			shown[run] = Chartboost.shown;
 		}
 		Assert.Equal(new[] { 0, 1, 1 }, shown);
+
+		// The menu's intro visit caches, so its first return shows one.
+		var returns = new List<int>();
+		for (int back = 1; back <= 8; back++)
+		{
+			int before = Chartboost.shown;
+			Scenes.pause.ClickQuit();
+			Program.Run(1.5f);
+			if (Chartboost.shown > before) returns.Add(back);
+			Game.Open(0);
+		}
+		Assert.Equal(1, returns[0]);
+		Assert.True(returns.Count >= 3);
+		for (int i = 1; i < returns.Count; i++) Assert.InRange(returns[i] - returns[i - 1], 2, 3);
 	}
 
 	[Fact]
