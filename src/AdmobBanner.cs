@@ -127,7 +127,7 @@ public class AdmobBanner : MonoBehaviour
 	{
 		Debug.Log ("Admob loaded");
 		bannerView.Hide();
-        isShowing = true;
+        isShowing = false;
 
 		adLoaded = true;
 	}

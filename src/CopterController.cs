@@ -78,10 +78,10 @@ public class CopterController : MonoBehaviour {
 							po.y += elevationSpeed * Time.deltaTime;
 							transform.position = po;
 						}else{
-							// po is not written back here, so any overshoot above airSize stays on
-							// the transform.
+							// Any overshoot above airSize is taken back.
 							if(po.y > airSize){
 								po.y = airSize;
+								transform.position = po;
 							}
 							onGround = false;
 						}

@@ -103,9 +103,8 @@ public class GameVar : MonoBehaviour {
 	{
 		yield return new WaitForEndOfFrame ();
 
-		// Captures from 10% up the screen with a height of 75% of the screen, which is taller than
-		// the 65% texture; only the part that fits is kept.
-		imageShot.ReadPixels(new Rect(0,System.Convert.ToInt32(System.Math.Floor(Screen.height*0.1)), Screen.width, Screen.height-System.Convert.ToInt32(System.Math.Floor(Screen.height*0.25)) ),0,0,false);
+		// Captures from 10% up the screen with the texture's height, 65% of the screen.
+		imageShot.ReadPixels(new Rect(0,System.Convert.ToInt32(System.Math.Floor(Screen.height*0.1)), Screen.width, imageShot.height ),0,0,false);
 		imageShot.Apply();
 	}
 	
@@ -485,16 +484,21 @@ public class GameVar : MonoBehaviour {
 			listAchievements[23] = "ACHIEVEMENT_ID_23";
 			listAchievements[24] = "ACHIEVEMENT_ID_24";
 						
-			// Loads progress if a save exists; the binder limits which types the file may contain.
+			// Loads progress if a save exists; the binder limits which types the file may contain, and
+			// a save that cannot be read counts as none.
+			PlayerData data = null;
 			if(File.Exists(Application.persistentDataPath+"/escapeFast.dat"))
 			{
 				//Load Game
 				BinaryFormatter bf = new BinaryFormatter();
 				bf.Binder = new PlayerDataBinder();
 				FileStream file =  File.Open(Application.persistentDataPath+"/escapeFast.dat",FileMode.Open);
-				PlayerData data = (PlayerData)bf.Deserialize(file);
-				file.Close();
-				
+				try { data = (PlayerData)bf.Deserialize(file); }
+				catch(SerializationException) {}
+				finally { file.Close(); }
+			}
+			if(data != null)
+			{
 				// The saved arrays are expected to hold 24 entries like the defaults.
 				for(int i = 0;i < levels.Length; i++)
 				{

@@ -92,9 +92,9 @@ public class MenuCtrl : MonoBehaviour
 		clickSND.Play();
 		// If the app link opens, the game loses focus and this check sees more than a second pass;
 		// otherwise the web page opens.
-		float t = Time.timeSinceLevelLoad;
+		float t = Time.realtimeSinceStartup;
 		Application.OpenURL("twitter:///user?screen_name=examplestudio");
-		if(Time.timeSinceLevelLoad - t <= 1.0f)
+		if(Time.realtimeSinceStartup - t <= 1.0f)
 			Application.OpenURL("http://twitter.com/ExampleStudio");
 	}
 	
@@ -102,9 +102,9 @@ public class MenuCtrl : MonoBehaviour
 	{
 		GameVar.CheckSFXVol(clickSNDStatic);
 		clickSND.Play();
-		float t = Time.timeSinceLevelLoad;
+		float t = Time.realtimeSinceStartup;
 		Application.OpenURL("fb://profile/000000000000000");
-		if(Time.timeSinceLevelLoad - t <= 1.0f)
+		if(Time.realtimeSinceStartup - t <= 1.0f)
 			Application.OpenURL("https://facebook.com/ExampleStudio");
 	}
 	

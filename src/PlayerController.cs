@@ -193,7 +193,7 @@ public class PlayerController : MonoBehaviour
 			}
         }
 
-        else if( collider.gameObject.tag == "Cop" && lives > 0 )
+        else if( collider.gameObject.tag == "Cop" && lives >= 0 )
         {
         	// Set to -1 and then decremented to -2 below, so lives stays negative and neither the
         	// cop branch nor the damage branches can run again.

@@ -131,11 +131,14 @@ public class ChaseTests
 		Assert.Equal(string.Empty, GameVar.gameStatus);
 	}
 
-	[Fact]
-	public void ACopThatReachesTheCarCatchesIt()
+	[Theory]
+	[InlineData(3)]
+	[InlineData(0)]
+	public void ACopThatReachesTheCarCatchesIt(int lives)
 	{
 		Game.Fresh();
 		Game.Play(0);
+		PlayerController.lives = lives;
 		Game.Put(Scenes.cop, 0, -6);
 		Scenes.cop.GetComponent<CopController>().ReadyForAction();
 		Assert.True(Program.Run(4, () => GameVar.gameStatus != string.Empty));

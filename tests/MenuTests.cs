@@ -39,6 +39,12 @@ public class MenuTests
 		menu.ClickFacebook();
 		Assert.Equal(new[] { "market://details?id=com.example.minichase", "twitter:///user?screen_name=examplestudio", "http://twitter.com/ExampleStudio",
 			"fb://profile/000000000000000", "https://facebook.com/ExampleStudio" }, Application.openedURLs);
+		// with the apps installed, the player is taken to the app and no web page opens
+		Application.openedURLs.Clear();
+		Application.installedApps.UnionWith(new[] { "twitter", "fb" });
+		menu.ClickTwitter();
+		menu.ClickFacebook();
+		Assert.Equal(new[] { "twitter:///user?screen_name=examplestudio", "fb://profile/000000000000000" }, Application.openedURLs);
 
 		// back from a game on level 16: the picker opens on the second row, with no movie
 		GameVar.isComingFromGame = true;

@@ -1,6 +1,5 @@
 using System.Collections;
 using System.IO;
-using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using UnityEngine;
 using Xunit;
@@ -50,12 +49,20 @@ public class ProgressTests
 	}
 
 	[Fact]
-	public void ASaveHoldingAForeignTypeIsRefused()
+	public void ASaveHoldingAForeignTypeIsRefusedAndTheRunStartsAsANewOne()
 	{
 		Game.Fresh();
 		using (FileStream file = File.Create(Application.persistentDataPath + "/escapeFast.dat"))
 			new BinaryFormatter().Serialize(file, new Hashtable { { "levels", 24 } });
 		Game.Restart();
-		Assert.IsType<SerializationException>(Assert.Single(Host.errors));
+		Assert.Empty(Host.errors);
+		Assert.True(GameVar.levels[0]);
+		Assert.Equal(23300, GameVar.scoreTotalMax);
+		Assert.True(GameVar.firstTimeController);
+
+		GameVar.scoreLevel[0] = 150;
+		GameVar.CheckScoreTotal();
+		Game.Restart();
+		Assert.Equal(150, GameVar.bestScoreTotal);
 	}
 }

@@ -12,6 +12,7 @@ namespace UnityEngine
 		public static float deltaTime { get; internal set; }
 		public static float timeScale = 1;
 		public static float timeSinceLevelLoad { get; internal set; }
+		public static float realtimeSinceStartup { get; internal set; } // the host's unscaled frame time, and the time spent in another app
 		internal static float scaledTime;
 	}
 
@@ -44,10 +45,16 @@ namespace UnityEngine
 		public static string persistentDataPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "CarChaseGame");
 		public static bool quitRequested; // host
 		public static readonly List<string> openedURLs = new List<string>(); // host
+		public static readonly HashSet<string> installedApps = new HashSet<string>(); // host: URL schemes whose app opens and keeps the player 5 s
 
 		public static void LoadLevel(string name) { pendingLevel = name; }
 		public static void Quit() { quitRequested = true; Debug.Log("Application.Quit"); }
-		public static void OpenURL(string url) { openedURLs.Add(url); Debug.Log("OpenURL " + url); }
+		public static void OpenURL(string url)
+		{
+			openedURLs.Add(url);
+			Debug.Log("OpenURL " + url);
+			if (installedApps.Contains(url.Substring(0, url.IndexOf(':')))) Time.realtimeSinceStartup += 5;
+		}
 	}
 
 	public static class Screen
