@@ -210,8 +210,8 @@ public class CarHuman : MonoBehaviour {
 		if (ang >= 0 && ang <= 90) {
 		
 			if (auxAng >= 270f && auxAng <= 360f) {
-				driftLeft = true;
-				driftRight = false;
+				driftRight = true;
+				driftLeft = false;
 		 
 			} else if (ang > auxAng) {
 				driftLeft = true;
@@ -225,8 +225,8 @@ public class CarHuman : MonoBehaviour {
 		
 			if (auxAng >= 0f && auxAng <= 90f) {
 		
-				driftRight = true;
-				driftLeft = false;
+				driftLeft = true;
+				driftRight = false;
 			} else if (ang > auxAng) {
 		 
 				driftLeft = true;

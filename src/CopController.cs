@@ -349,7 +349,7 @@ public class CopController : MonoBehaviour {
 
 			if(ang >= 0 && ang <= 90){
 				if(auxAng >= 270 && auxAng <= 360){
-					driftLeft = true; driftRight = false;
+					driftRight = true; driftLeft = false;
 				}else{
 					if(ang > auxAng){
 						driftLeft = true; driftRight = false;
@@ -359,7 +359,7 @@ public class CopController : MonoBehaviour {
 				}
 			}else if(ang >= 270 && ang <= 360){
 				if(auxAng >= 0 && auxAng <= 90){
-					driftRight = true; driftLeft = false;
+					driftLeft = true; driftRight = false;
 				}else{
 					if(ang > auxAng){
 						driftLeft = true; driftRight = false;

@@ -139,9 +139,16 @@ public class ChaseTests
 		Game.Fresh();
 		Game.Play(0);
 		PlayerController.lives = lives;
-		Game.Put(Scenes.cop, 0, -6);
+		Game.Put(Scenes.cop, 0.5f, -6);
 		Scenes.cop.GetComponent<CopController>().ReadyForAction();
-		Assert.True(Program.Run(4, () => GameVar.gameStatus != string.Empty));
+		float heading = 0;
+		Assert.True(Program.Run(4, () =>
+		{
+			float y = Scenes.cop.transform.eulerAngles.y;
+			heading = Mathf.Max(heading, y < 180 ? y : 0);
+			return GameVar.gameStatus != string.Empty;
+		}));
+		Assert.True(heading < 5, "the cop turned the long way across 0 to reach the car");
 		Assert.Equal(GameVar.LOSE_COP, GameVar.loseReason);
 		Assert.Equal(-2, PlayerController.lives);
 		Assert.Empty(Host.errors);
