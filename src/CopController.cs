@@ -159,7 +159,7 @@ public class CopController : MonoBehaviour {
 	/// auxAng. Movement and gravity still run when not readyForAction, so a waiting cop stays
 	/// grounded.
 	/// </summary>
-	void UpdateOriginal () {
+	void UpdateChase () {
 		protectTime -= Time.deltaTime;
 		float x = 0;
 		float z = 0;
@@ -431,7 +431,7 @@ public class CopController : MonoBehaviour {
 
 	}
 	void Update () {
-		UpdateOriginal();
+		UpdateChase();
 		if(readyToDie){
 			lifeTime -= Time.deltaTime;
 			if(lifeTime < 0){

@@ -241,7 +241,7 @@ public class PlayerController : MonoBehaviour
 
             GameVar.loseReason = GameVar.LOSE_COP;
 
-            // Random delay before GameVar.TakeShot is called from the LOSEGAME branch in Update2.
+            // Random delay before GameVar.TakeShot is called from the LOSEGAME branch in UpdateCar.
             takeShotTime = UnityEngine.Random.Range( 0.1f, 2.5f );
         }
     }
@@ -512,7 +512,7 @@ public class PlayerController : MonoBehaviour
     }
 
 	// Update is called once per frame
-	void Update2 ()
+	void UpdateCar ()
     {
         // On these two levels, collecting the level's coin quota also clears the level, alongside
         // the finish trigger.
@@ -1042,7 +1042,7 @@ public class PlayerController : MonoBehaviour
     void Update()
     {
         GameVar.CheckSFXVol( sfxMotor );
-        Update2();
+        UpdateCar();
     }
 
     private void RotationVirtualMove()
