@@ -60,17 +60,16 @@ public class CarHuman : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 
-		float distToTarget = 0f;
+		float difToTargetZ = 0f;
 		float difToTargetX = 0f;
 		float degToTarget = 0f;
 
 		if (!GameVar.isPaused)  {
 
-			distToTarget = Nodes [currentNode].transform.position.z - transform.position.z;
+			difToTargetZ = Nodes [currentNode].transform.position.z - transform.position.z;
 			difToTargetX = Nodes [currentNode].transform.position.x - transform.position.x;
-			// Bearing to the node in degrees: 0 is along +z and 90 along +x. 0.017453292 is
-			// radians per degree.
-			degToTarget = Mathf.Floor (Mathf.Atan2 (difToTargetX, distToTarget) / 0.017453292f);
+			// Bearing to the node in degrees: 0 is along +z and 90 along +x.
+			degToTarget = Mathf.Floor (Mathf.Atan2 (difToTargetX, difToTargetZ) / Mathf.Deg2Rad);
 
 			float actualAngle = ang;
 
@@ -173,7 +172,7 @@ public class CarHuman : MonoBehaviour {
 					steering = 0;
 		 
 				contTurnLeft = 0;
-				contTurnRight += Time.deltaTime * 1;
+				contTurnRight += Time.deltaTime;
 				steering += steeringAcel * Time.deltaTime;
 		
 				if (steering > steeringMax)
@@ -187,7 +186,7 @@ public class CarHuman : MonoBehaviour {
 					steering = 0;
 		 
 				contTurnRight = 0;
-				contTurnLeft += Time.deltaTime * 1;
+				contTurnLeft += Time.deltaTime;
 				steering -= steeringAcel * Time.deltaTime;
 
 				if (steering < -steeringMax)
@@ -283,11 +282,11 @@ public class CarHuman : MonoBehaviour {
 		driftLeft = driftRight = false;
 
 		// Motion follows the lagging auxAng, not ang.
-		float xx = Mathf.Sin (auxAng * (Mathf.PI / 180)) * speed;
+		float dirX = Mathf.Sin (auxAng * Mathf.Deg2Rad) * speed;
 
-		float zz = Mathf.Cos (auxAng * (Mathf.PI / 180)) * speed;
+		float dirZ = Mathf.Cos (auxAng * Mathf.Deg2Rad) * speed;
 
-		moveDirection = new Vector3 (xx, moveDirection.y, zz);
+		moveDirection = new Vector3 (dirX, moveDirection.y, dirZ);
 		
 		// Steering loses 10 percent each frame and is then added to ang.
 		steering -= steering * 0.1f;

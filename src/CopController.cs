@@ -67,9 +67,9 @@ public class CopController : MonoBehaviour {
 		if(collider.gameObject.GetInstanceID() != gameObject.GetInstanceID()){
 			if(collider.gameObject.tag == "Cop"){
 				if(protectTime <= 0){
-					CopController c = collider.gameObject.GetComponent<CopController>();
-					if(c){
-						c.protectTime = 0.5f;
+					CopController otherCop = collider.gameObject.GetComponent<CopController>();
+					if(otherCop){
+						otherCop.protectTime = 0.5f;
 						// lives counts extra hits: at 0 the next hit destroys the car, leaving
 						// lives at -1 so neither branch runs again.
 						if(lives == 0){	
@@ -79,10 +79,10 @@ public class CopController : MonoBehaviour {
 							lives --;
 							speed = 0;
 							Quaternion rot = characterDrive.transform.rotation;
-							Vector3 po = characterDrive.transform.position;
-							po.y = 2;
+							Vector3 pos = characterDrive.transform.position;
+							pos.y = 2;
 							characterDrive.SetActive(false);
-							Instantiate(characterBlow, po ,rot );
+							Instantiate(characterBlow, pos ,rot );
 							// Destruction is delayed: Update removes the object once lifeTime runs
 							// out.
 							readyToDie = true;
@@ -103,10 +103,10 @@ public class CopController : MonoBehaviour {
 								lives --;
 								speed = 0;
 								Quaternion rot = characterDrive.transform.rotation;
-								Vector3 po = characterDrive.transform.position;
-								po.y = 2;
+								Vector3 pos = characterDrive.transform.position;
+								pos.y = 2;
 								characterDrive.SetActive(false);
-								Instantiate(characterBlow, po ,rot );
+								Instantiate(characterBlow, pos ,rot );
 								readyToDie = true;
 							}else if(lives >= 1){
 								lives --;
@@ -133,10 +133,10 @@ public class CopController : MonoBehaviour {
 				lives --;
 				speed = 0;
 				Quaternion rot = characterDrive.transform.rotation;
-				Vector3 po = characterDrive.transform.position;
-				po.y = 2;
+				Vector3 pos = characterDrive.transform.position;
+				pos.y = 2;
 				characterDrive.SetActive(false);
-				Instantiate(characterBlow, po ,rot );
+				Instantiate(characterBlow, pos ,rot );
 				readyToDie = true;
 			}else if(lives >= 1){
 				lives --;
@@ -161,18 +161,18 @@ public class CopController : MonoBehaviour {
 	/// </summary>
 	void UpdateChase () {
 		protectTime -= Time.deltaTime;
-		float x = 0;
-		float z = 0;
-		float ang2 = 0;
+		float difToTargetZ = 0;
+		float difToTargetX = 0;
+		float degToTarget = 0;
 		float dist = 0;
 		if(!GameVar.isPaused){
 			if(GameVar.canGO && GameVar.gameStatus == string.Empty && readyForAction){
 				fuelDuration -= Time.deltaTime;
-				// x and z are deliberately swapped so Atan2(z, x) gives a Unity yaw where 0 is +Z
-				// and 90 is +X.
-				x = Player.transform.position.z - transform.position.z;
-				z = Player.transform.position.x - transform.position.x;
-				dist = Mathf.Sqrt(x*x+z*z);
+				// Atan2 takes the x difference first, so it gives a Unity yaw where 0 is +Z and 90
+				// is +X.
+				difToTargetZ = Player.transform.position.z - transform.position.z;
+				difToTargetX = Player.transform.position.x - transform.position.x;
+				dist = Mathf.Sqrt(difToTargetZ*difToTargetZ+difToTargetX*difToTargetX);
 				// Each turbo spends one of cantTurbo: used to catch up when far away, or to ram
 				// when aggressive and within 3 units.
 				if(cantTurbo > 0){
@@ -225,63 +225,62 @@ public class CopController : MonoBehaviour {
 					}
 				}
 				// CALCULAR ANGULO CORRETO DE VIRAGEM
-				ang2 = Mathf.Floor(Mathf.Atan2(z, x)/Mathf.PI/2*360);
-				float aux = 0;
-				aux = ang;
+				degToTarget = Mathf.Floor(Mathf.Atan2(difToTargetX, difToTargetZ)/Mathf.PI/2*360);
+				float actualAngle = ang;
 				// Only one wrap is done, so ang is assumed to stay within one turn of 0..360.
-				if(aux > 360){ 
-					aux-= 360; 
+				if(actualAngle > 360){ 
+					actualAngle-= 360; 
 				}
-				if(aux < 0){ 
-					aux+= 360; 
+				if(actualAngle < 0){ 
+					actualAngle+= 360; 
 				}
-				if(ang2 < 0){
-					ang2 += 360;
+				if(degToTarget < 0){
+					degToTarget += 360;
 				}	
 				// Picks the shorter turn direction. The 0..90 and 270..360 cases handle crossing
 				// 0/360, e.g. heading 10 with target 350 turns left.
-				if(aux >= 0 && aux <= 90){
-					if(ang2 >= 270 && ang2 <= 360){
+				if(actualAngle >= 0 && actualAngle <= 90){
+					if(degToTarget >= 270 && degToTarget <= 360){
 						turnLeft = true;
 						turnRight = false;
 					}else{
-						if(aux > ang2){
+						if(actualAngle > degToTarget){
 							turnLeft = true; turnRight = false;
-						}else if(aux < ang2){
+						}else if(actualAngle < degToTarget){
 							turnRight = true; turnLeft = false;
 						}
 					}
-				}else if(aux >= 270 && aux <= 360){
-					if(ang2 >= 0 && ang2 <= 90){
+				}else if(actualAngle >= 270 && actualAngle <= 360){
+					if(degToTarget >= 0 && degToTarget <= 90){
 						turnRight = true;
 						turnLeft = false;
 					}else{
-						if(aux > ang2){
+						if(actualAngle > degToTarget){
 							turnLeft = true; turnRight = false;
-						}else if(aux < ang2){
+						}else if(actualAngle < degToTarget){
 							turnRight = true; turnLeft = false;
 						}
 					}
 				}else{
-					if(ang2 >= aux){
-						if(Mathf.Abs(aux-ang2) <= 180){
+					if(degToTarget >= actualAngle){
+						if(Mathf.Abs(actualAngle-degToTarget) <= 180){
 							turnRight = true; turnLeft = false;
 						}else{
 							turnLeft = true; turnRight = false;
 						}
 					}else{
-						if(Mathf.Abs(aux-ang2) <= 180){
+						if(Mathf.Abs(actualAngle-degToTarget) <= 180){
 							turnRight = false; turnLeft = true;
 						}else{
 							turnLeft = false; turnRight = true;
 						}
 					}
 				}
-				if(Mathf.Floor(aux) == Mathf.Floor(ang2)){ turnLeft = false; turnRight = false; }
+				if(Mathf.Floor(actualAngle) == Mathf.Floor(degToTarget)){ turnLeft = false; turnRight = false; }
 				// Within 5 degrees the heading snaps to the target and steering stops, which
 				// prevents jitter around the target.
-				if(Mathf.Abs(aux-ang2) < 5){
-					ang = ang2;
+				if(Mathf.Abs(actualAngle-degToTarget) < 5){
+					ang = degToTarget;
 					turnLeft = false;
 					turnRight = false;
 				}
@@ -311,13 +310,12 @@ public class CopController : MonoBehaviour {
 					// The body only leans after half a second of steady turning, so short
 					// corrections don't tilt the model.
 					if(contTurnRight > 0.5f){
-						float z1 = 0;
-						z1 = Mathf.LerpAngle(			
+						float zang = Mathf.LerpAngle(			
 						                     playerObject3D.transform.localEulerAngles.z,
 						                    15f, 
 						                    Time.deltaTime*10
 							                     );
-						playerObject3D.transform.localEulerAngles = new Vector3(0,0,z1);
+						playerObject3D.transform.localEulerAngles = new Vector3(0,0,zang);
 					}
 					if(steering > steeringMax){ steering = steeringMax; }
 				}
@@ -326,13 +324,12 @@ public class CopController : MonoBehaviour {
 					contTurnRight = 0; 
 					contTurnLeft += Time.deltaTime; 
 					if(contTurnLeft > 0.5f){
-						float z1 = 0;
-						z1 = Mathf.LerpAngle(						                     
+						float zang = Mathf.LerpAngle(						                     
 						                     playerObject3D.transform.localEulerAngles.z,
 						                      -15f, 
 						                      Time.deltaTime*10
 						                    );
-						playerObject3D.transform.localEulerAngles = new Vector3(0,0,z1);
+						playerObject3D.transform.localEulerAngles = new Vector3(0,0,zang);
 					}
 					steering -= steeringAcel * Time.deltaTime;
 					if(steering < -steeringMax){ steering = -steeringMax; }

@@ -61,9 +61,9 @@ public class CopterController : MonoBehaviour {
 	}
 	
 	void Update () {
-		float x = 0;
-		float z = 0;
-		float ang2 = 0;
+		float difToTargetZ = 0;
+		float difToTargetX = 0;
+		float degToTarget = 0;
 		float dist = 0;
 		if(!GameVar.isPaused){
 			Heli1.transform.Rotate(new Vector3(0, 0, 450 * Time.deltaTime));
@@ -71,17 +71,17 @@ public class CopterController : MonoBehaviour {
 			if(GameVar.canGO && GameVar.gameStatus == string.Empty){
 				if(readyForAction){
 					if(onGround){
-						Vector3 po = transform.position;
+						Vector3 pos = transform.position;
 						// Climbs at elevationSpeed until it reaches airSize; the chase starts on
 						// the following frames.
 						if(transform.position.y < airSize){
-							po.y += elevationSpeed * Time.deltaTime;
-							transform.position = po;
+							pos.y += elevationSpeed * Time.deltaTime;
+							transform.position = pos;
 						}else{
 							// Any overshoot above airSize is taken back.
-							if(po.y > airSize){
-								po.y = airSize;
-								transform.position = po;
+							if(pos.y > airSize){
+								pos.y = airSize;
+								transform.position = pos;
 							}
 							onGround = false;
 						}
@@ -89,72 +89,71 @@ public class CopterController : MonoBehaviour {
 						
 						FuelDuration -= Time.deltaTime;
 						if(FuelDuration < 0){
-							x = initPos.z - transform.position.z;
-							z = initPos.x - transform.position.x;
+							difToTargetZ = initPos.z - transform.position.z;
+							difToTargetX = initPos.x - transform.position.x;
 							
 							// Returning home uses a large distance so shooting stays inside
 							// MinShootDist checks only if MinShootDist exceeds 4000.
 							dist = 4000;
 						}else{
-							x = Player.transform.position.z - transform.position.z;
-							z = Player.transform.position.x - transform.position.x;
-							dist = Mathf.Sqrt(x*x+z*z);
+							difToTargetZ = Player.transform.position.z - transform.position.z;
+							difToTargetX = Player.transform.position.x - transform.position.x;
+							dist = Mathf.Sqrt(difToTargetZ*difToTargetZ+difToTargetX*difToTargetX);
 						}
 						// CALCULAR ANGULO CORRETO DE VIRAGEM
-						ang2 = Mathf.Floor(Mathf.Atan2(z, x)/Mathf.PI/2*360);
-						float aux = 0;
-						aux = ang;
-						if(aux > 360){ 
-							aux-= 360; 
+						degToTarget = Mathf.Floor(Mathf.Atan2(difToTargetX, difToTargetZ)/Mathf.PI/2*360);
+						float actualAngle = ang;
+						if(actualAngle > 360){ 
+							actualAngle-= 360; 
 						}
-						if(aux < 0){ 
-							aux+= 360; 
+						if(actualAngle < 0){ 
+							actualAngle+= 360; 
 						}
-						if(ang2 < 0){
-							ang2 += 360;
+						if(degToTarget < 0){
+							degToTarget += 360;
 						}	
-						if(aux >= 0 && aux <= 90){
-							if(ang2 >= 270 && ang2 <= 360){
+						if(actualAngle >= 0 && actualAngle <= 90){
+							if(degToTarget >= 270 && degToTarget <= 360){
 								turnLeft = true;
 								turnRight = false;
 							}else{
-								if(aux > ang2){
+								if(actualAngle > degToTarget){
 									turnLeft = true; turnRight = false;
-								}else if(aux < ang2){
+								}else if(actualAngle < degToTarget){
 									turnRight = true; turnLeft = false;
 								}
 							}
-						}else if(aux >= 270 && aux <= 360){
-							if(ang2 >= 0 && ang2 <= 90){
+						}else if(actualAngle >= 270 && actualAngle <= 360){
+							if(degToTarget >= 0 && degToTarget <= 90){
 								turnRight = true;
 								turnLeft = false;
 							}else{
-								if(aux > ang2){
+								if(actualAngle > degToTarget){
 									turnLeft = true; turnRight = false;
-								}else if(aux < ang2){
+								}else if(actualAngle < degToTarget){
 									turnRight = true; turnLeft = false;
 								}
 							}
 						}else{
-							if(ang2 >= aux){
-								if(Mathf.Abs(aux-ang2) <= 180){
+							if(degToTarget >= actualAngle){
+								if(Mathf.Abs(actualAngle-degToTarget) <= 180){
 									turnRight = true; turnLeft = false;
 								}else{
 									turnLeft = true; turnRight = false;
 								}
 							}else{
-								if(Mathf.Abs(aux-ang2) <= 180){
+								if(Mathf.Abs(actualAngle-degToTarget) <= 180){
 									turnRight = false; turnLeft = true;
 								}else{
 									turnLeft = false; turnRight = true;
 								}
 							}
 						}
-						if(Mathf.Floor(aux) == Mathf.Floor(ang2)){ turnLeft = false; turnRight = false; }
+						if(Mathf.Floor(actualAngle) == Mathf.Floor(degToTarget)){ turnLeft = false; turnRight = false; }
 						// Within 5 degrees the heading snaps to the target, which stops
 						// oscillation.
-						if(Mathf.Abs(aux-ang2) < 5){
-							ang = ang2;
+						if(Mathf.Abs(actualAngle-degToTarget) < 5){
+							ang = degToTarget;
 							turnLeft = false;
 							turnRight = false;
 						}
@@ -170,12 +169,11 @@ public class CopterController : MonoBehaviour {
 							contTurnRight += Time.deltaTime;
 							steering += steeringAcel * Time.deltaTime;
 							if(contTurnRight > 0.5f){
-								float z1 = 0;
-								z1 = Mathf.LerpAngle(			                     
+								float zang = Mathf.LerpAngle(			                     
 									 playerObject3D.transform.localEulerAngles.z,
 									 15f, 
 									 Time.deltaTime*10 );
-								playerObject3D.transform.localEulerAngles = new Vector3(0, 0, z1);
+								playerObject3D.transform.localEulerAngles = new Vector3(0, 0, zang);
 							}
 							if(steering > steeringMax){ steering = steeringMax; }
 						}
@@ -184,12 +182,11 @@ public class CopterController : MonoBehaviour {
 							contTurnRight = 0; 
 							contTurnLeft += Time.deltaTime; 
 							if(contTurnLeft > 0.5f){
-								float z1 = 0;
-								z1 = Mathf.LerpAngle(						                     
+								float zang = Mathf.LerpAngle(						                     
 									 playerObject3D.transform.localEulerAngles.z,
 									 -15f, 
 									 Time.deltaTime*10 );
-								playerObject3D.transform.localEulerAngles = new Vector3(0, 0, z1);
+								playerObject3D.transform.localEulerAngles = new Vector3(0, 0, zang);
 							}
 							steering -= steeringAcel * Time.deltaTime;
 							if(steering < -steeringMax){ steering = -steeringMax; }
