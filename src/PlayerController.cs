@@ -171,13 +171,12 @@ public class PlayerController : MonoBehaviour
                 isJumping = true;
                 moveDirection.y = jumpSpeed;
 
-                // This local shadows the field ang; only the model's pitch changes, the driving
-                // heading stays the same.
-                Vector3 ang = playerObject3D.transform.localEulerAngles;
+                // Only the model's pitch changes; the driving heading stays the same.
+                Vector3 modelAngles = playerObject3D.transform.localEulerAngles;
 
-                ang.x = -45;
+                modelAngles.x = -45;
 
-                playerObject3D.transform.localEulerAngles = ang;
+                playerObject3D.transform.localEulerAngles = modelAngles;
             }
         }
         else if( collider.gameObject.tag == "Finish" )
@@ -839,24 +838,12 @@ public class PlayerController : MonoBehaviour
                 float sin = Mathf.Sin( auxAng * Mathf.PI / 180 ) * speed;
                 float cos = Mathf.Cos( auxAng * Mathf.PI / 180 ) * speed;
 
-                Vector3 pPosition = new Vector3( transform.position.x,
-                                                 0,
-                                                 transform.position.z );
-
-                pPosition = pPosition + new Vector3( sin, 0, cos );
-
                 moveDirection = new Vector3( sin, moveDirection.y, cos );
             }
             else
             {
                 float sin = Mathf.Sin( ang * Mathf.PI / 180 ) * speed;
                 float cos = Mathf.Cos( ang * Mathf.PI / 180 ) * speed;
-
-                Vector3 pPosition = new Vector3( transform.position.x,
-                                                 0,
-                                                 transform.position.z );
-
-                pPosition = pPosition + new Vector3( sin, 0, cos );
 
                 moveDirection = new Vector3( sin, moveDirection.y, cos );
             }
@@ -879,11 +866,11 @@ public class PlayerController : MonoBehaviour
                     {
                         isJumping = false;
 
-                        Vector3 ang = playerObject3D.transform.eulerAngles;
+                        Vector3 modelAngles = playerObject3D.transform.eulerAngles;
 
-                        ang.x = 0;
+                        modelAngles.x = 0;
 
-                        playerObject3D.transform.eulerAngles = ang;
+                        playerObject3D.transform.eulerAngles = modelAngles;
                     }
             }
             else
@@ -1049,35 +1036,35 @@ public class PlayerController : MonoBehaviour
     {
         // Works in whole degrees; the stick angle is offset from 300, and the target is wrapped
         // into ±180 of the current yaw so the car turns the short way.
-        float angulo  = Mathf.Floor( transform.eulerAngles.y );
-        float angulo2 = 0;
+        float actualAngle = Mathf.Floor( transform.eulerAngles.y );
+        float degToTarget = 0;
 
         if( VirtualMove.GetPosY() != 0 || VirtualMove.GetPosX() != 0 )
         {
-            angulo2 = 300 - VirtualMove.GetAngulo();
+            degToTarget = 300 - VirtualMove.GetAngulo();
         }
         else
         {
-            angulo2 = Mathf.Floor( transform.eulerAngles.y );
+            degToTarget = Mathf.Floor( transform.eulerAngles.y );
         }
 
-        if( angulo2 > ( angulo + 180 ) )
+        if( degToTarget > ( actualAngle + 180 ) )
         {
-            angulo2 -= 360;
+            degToTarget -= 360;
         }
 
-        if( angulo2 < ( angulo - 180 ) )
+        if( degToTarget < ( actualAngle - 180 ) )
         {
-            angulo2 += 360;
+            degToTarget += 360;
         }
 
         // Turns a fifteenth of the remaining gap each frame; a 90 degree gap gives 6 degrees this
         // frame.
-        auxAng = ( float )( angulo2 - angulo ) / 15;
+        auxAng = ( degToTarget - actualAngle ) / 15;
 
         Vector3 angPlayerObject = playerObject3D.transform.localEulerAngles;
 
-        float cntAng = angulo2 - angulo;
+        float cntAng = degToTarget - actualAngle;
 
         // Gaps within 40 degrees count as a normal turn: the drift winds down by 2 a frame and the
         // lean is cleared.
