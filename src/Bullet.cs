@@ -31,8 +31,6 @@ public class Bullet : MonoBehaviour {
 		{
 			PlayerController player = col.gameObject.GetComponent<PlayerController>();
 			player.ApplyDamage();
-			
-			// APPLY DAMAGE
 		}
 		
 		Destroy(gameObject);

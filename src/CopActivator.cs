@@ -8,9 +8,9 @@ public class CopActivator : MonoBehaviour {
 	{
 		if (collider.gameObject.tag == "Player") {
 		
-			CopController t =  Cop.GetComponent<CopController>();
+			CopController copController = Cop.GetComponent<CopController>();
 		
-			t.ReadyForAction();
+			copController.ReadyForAction();
 		
 			// Disables itself after firing, so the cop is activated only once.
 			gameObject.SetActive(false);

@@ -6,8 +6,8 @@ public class CopterActivator : MonoBehaviour {
 		if(collider.gameObject.tag == "Player"){
 			// Arms the helicopter the first time the player enters, then disables this trigger so
 			// it fires only once.
-			CopterController l = Copter.GetComponent<CopterController>();
-			l.ReadyForAction();
+			CopterController copterController = Copter.GetComponent<CopterController>();
+			copterController.ReadyForAction();
 			gameObject.SetActive(false);
 		}
 	}

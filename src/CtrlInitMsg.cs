@@ -136,8 +136,8 @@ public class CtrlInitMsg : MonoBehaviour {
 	
 	public void ClickTutorial()
 	{
-		Animator anim1 = MessageTutorial.GetComponentInChildren<Animator>();
-		anim1.SetBool("shouldHide",true);		
+		Animator anim = MessageTutorial.GetComponentInChildren<Animator>();
+		anim.SetBool("shouldHide",true);		
 	}
 	
 	/// <summary>
@@ -169,14 +169,14 @@ public class CtrlInitMsg : MonoBehaviour {
 	{
 		GameVar.isVirtualMove = false;
 		
-		Animator anim1 = Controls.GetComponentInChildren<Animator>();
-		anim1.SetBool("shouldHide",true);			
+		Animator anim = Controls.GetComponentInChildren<Animator>();
+		anim.SetBool("shouldHide",true);			
 	}
 	
 	public void ClickVirtualPad()
 	{
 		GameVar.isVirtualMove = true;		
-		Animator anim1 = Controls.GetComponentInChildren<Animator>();
-		anim1.SetBool("shouldHide",true);		
+		Animator anim = Controls.GetComponentInChildren<Animator>();
+		anim.SetBool("shouldHide",true);		
 	}
 }

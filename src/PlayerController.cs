@@ -835,17 +835,17 @@ public class PlayerController : MonoBehaviour
             // Degrees are turned into radians, with sin for x and cos for z.
             if( !GameVar.isVirtualMove )
             {
-                float sin = Mathf.Sin( auxAng * Mathf.PI / 180 ) * speed;
-                float cos = Mathf.Cos( auxAng * Mathf.PI / 180 ) * speed;
+                float dirX = Mathf.Sin( auxAng * Mathf.PI / 180 ) * speed;
+                float dirZ = Mathf.Cos( auxAng * Mathf.PI / 180 ) * speed;
 
-                moveDirection = new Vector3( sin, moveDirection.y, cos );
+                moveDirection = new Vector3( dirX, moveDirection.y, dirZ );
             }
             else
             {
-                float sin = Mathf.Sin( ang * Mathf.PI / 180 ) * speed;
-                float cos = Mathf.Cos( ang * Mathf.PI / 180 ) * speed;
+                float dirX = Mathf.Sin( ang * Mathf.PI / 180 ) * speed;
+                float dirZ = Mathf.Cos( ang * Mathf.PI / 180 ) * speed;
 
-                moveDirection = new Vector3( sin, moveDirection.y, cos );
+                moveDirection = new Vector3( dirX, moveDirection.y, dirZ );
             }
 
             // Levelling the body here drops any pitch from a fall or jump once back on ground.
